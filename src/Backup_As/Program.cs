@@ -30,12 +30,12 @@ namespace BackupAs
 
 					Console.WriteLine("Stage 1 : Creating Backup files...");
 
-					MSSQLConn.CreateBackup(BaseName, string.Format("{0}\\Backup\\{1}_{2}.bak", MSSQLConn.DataPath, BaseName, DateTime.Now.ToString("yyyy_MM_dd")), BaseName + " Backup");
+					MSSQLConn.CreateBackup(BaseName, string.Format("{0}/Backup/{1}_{2}.bak", MSSQLConn.DataPath, BaseName, DateTime.Now.ToString("yyyy_MM_dd")), BaseName + " Backup");
 					Console.WriteLine("Complete.");
 					Console.WriteLine("Stage 2 : Compressing files & copying to destination path");
 
 					ICSharpCode.SharpZipLib.Zip.FastZip Zipping = new ICSharpCode.SharpZipLib.Zip.FastZip();
-					Zipping.CreateZip(string.Format("{0}\\{1}_{2}.zip", DestinationPath, BaseName, DateTime.Now.ToString("yyyy_MM_dd")), MSSQLConn.DataPath + "\\Backup", false, String.Format("{0}_{1}.bak", BaseName, DateTime.Now.ToString("yyyy_MM_dd")));
+					Zipping.CreateZip(string.Format("{0}/{1}_{2}.zip", DestinationPath, BaseName, DateTime.Now.ToString("yyyy_MM_dd")), MSSQLConn.DataPath + "/Backup", false, String.Format("{0}_{1}.bak", BaseName, DateTime.Now.ToString("yyyy_MM_dd")));
 					Console.WriteLine("Complete");
 				}
 				catch (Exception e)

@@ -17,7 +17,7 @@ namespace Backup
 
 		public void CreateBackup(string Database, string File, string Name)
 		{
-			Execute(string.Format("BACKUP DATABASE [{0}] TO DISK = N'{1}' WITH NAME = N'{2}'", Database, File, Name));
+			Execute(string.Format("BACKUP DATABASE [{0}] TO DISK = N'{1}' WITH NAME = N'{2}'", Database.Replace("]", "]]"), File.Replace("'", "''"), Name.Replace("'", "''")));
 		}
 
 		private string Execute(string Statement)

@@ -36,7 +36,7 @@ namespace BackupAs
 					Console.WriteLine("Stage 2 : Compressing files & copying to destination path");
 
 					ICSharpCode.SharpZipLib.Zip.FastZip Zipping = new ICSharpCode.SharpZipLib.Zip.FastZip();
-					Zipping.CreateZip(string.Format("{0}/{1}_{2}.zip", DestinationPath, BaseName, Date), MSSQLConn.DataPath + "/Backup", false, String.Format("{0}_{1}.bak", BaseName, Date));
+					Zipping.CreateZip(string.Format("{0}/{1}_{2}.zip", DestinationPath, BaseName, Date), MSSQLConn.DataPath + "/Backup", false, String.Format(@"[/\\]{0}_{1}\.bak$", BaseName, Date));
 					Console.WriteLine("Complete");
 				}
 				catch (Exception e)
